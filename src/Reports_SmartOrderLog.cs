@@ -294,7 +294,7 @@ public partial class Reports_SmartOrderLog : FT.BasePage
         }
         catch (Exception ex)
         {
-            ErrorLog.WriteLog("OrderBookHistory.aspx", "BindSORLogBook", GenericConfigManager.EXCEPTION_STACKTRACE_STATUS, ex);
+            ErrorLog.WriteLog("SmartOrderLog.aspx", "BindSORLogBook", GenericConfigManager.EXCEPTION_STACKTRACE_STATUS, ex);
         }
         return dsSORLogBook;
     }
