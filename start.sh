@@ -12,7 +12,7 @@ dotnet build SmartOrderLog.csproj -nologo -v q
 pg_ctlcluster "$(ls /etc/postgresql | tail -1)" main start 2>/dev/null || true
 runuser -u postgres -- psql -qc "CREATE ROLE smartorderlog LOGIN PASSWORD 'smartorderlog'" 2>/dev/null || true
 runuser -u postgres -- createdb -O smartorderlog smartorderlog 2>/dev/null || true
-PGPASSWORD=smartorderlog psql -h 127.0.0.1 -U smartorderlog -qf db/schema.sql smartorderlog
+PGOPTIONS=--client-min-messages=warning PGPASSWORD=smartorderlog psql -h 127.0.0.1 -U smartorderlog -qf db/schema.sql smartorderlog
 pkill -f fastcgi-mono-server4 || true
 nohup fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:$FCGI >/tmp/smartorderlog-fcgi.log 2>&1 &
 cat >/tmp/smartorderlog-nginx.conf <<CONF
