@@ -259,12 +259,15 @@ public partial class Reports_SmartOrderLog : FT.BasePage
             // The grid is rendered to a string before paging is switched back on. The export is
             // then built from that string and the table.
             FTReportGridUC1.ReportGrid.RenderControl(objHtmlTextWriter);
-            // Paging is turned back on only when the steps before it succeed. If any of them
-            // throws, the empty catch leaves paging off.
+            // Paging is turned back on here, or in the catch when a step before it throws.
             FTReportGridUC1.GridPaging = true;
             FTReportGridUC1.ExportReportGrid(objSW, dtbl, "SmartOrderLog");
         }
-        catch (Exception) { }
+        catch (Exception ex)
+        {
+            FTReportGridUC1.GridPaging = true;
+            ErrorLog.WriteLog("SmartOrderLog.aspx", "FTReportGridUC1_gvExportEvent", GenericConfigManager.EXCEPTION_STACKTRACE_STATUS, ex);
+        }
     }
 
     /// <summary>
